@@ -1,0 +1,7 @@
+namespace obroLio
+{
+    public class PosOrderReturnResponseInfo
+    {
+
+    }
+}
