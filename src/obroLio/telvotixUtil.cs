@@ -654,7 +654,7 @@ namespace obroLio
                 totalCount = int.Parse(orderInfoClass.totalCount),
                 status = int.Parse(orderInfoClass.status),
                 orderTime = orderInfoClass.orderTime,
-                totalAmount = (int)(double.Parse(orderInfoClass.totalAmount) * 100),
+                totalAmount = (int)(Convert.ToDecimal(orderInfoClass.totalAmount) * 100),
                 goodsList = new List<PosSaveOrderGood>(),
                 invoiceList = new List<PosSaveOrderInvoice>(),
                 payList = new List<PosSaveOrderPay>(),
@@ -687,7 +687,7 @@ namespace obroLio
                     payAmount = (int)(Convert.ToDecimal(payItem.payAmount) * 100),
                     payCode = payItem.payCode,
                     transId = string.IsNullOrEmpty(payItem.transId) ? "0" : payItem.transId,
-                    shippingFee = (int)(payItem.shippingFee * 100)
+                    shippingFee = (int)(Convert.ToDecimal(payItem.shippingFee) * 100)
                 });
             }
 
