@@ -95,7 +95,7 @@ namespace TelvotixServer
             try
             {
                 if (!string.Equals(context.Request.QueryString["source"], appKey, StringComparison.OrdinalIgnoreCase)
-                    || !string.Equals(context.Request.QueryString["verifycode"], Md5Hex(appSecret + body + appSecret), StringComparison.OrdinalIgnoreCase))
+                    || !string.Equals(context.Request.QueryString["verifycode"], BaseUtilsNew.Security.GetMD5(appSecret + body + appSecret, "utf-8"), StringComparison.OrdinalIgnoreCase))
                 {
                     throw Refuse("source或verifycode校验失败");
                 }
@@ -362,11 +362,6 @@ namespace TelvotixServer
         private static Exception Refuse(string reason)
         {
             return new InvalidOperationException(reason);
-        }
-
-        private static string Md5Hex(string text)
-        {
-            return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text)));
         }
 
         /// <summary>
