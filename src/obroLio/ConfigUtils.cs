@@ -106,30 +106,33 @@ namespace obroLio
         #region 得到服务器的配置 ：COMPANY_CONFIG
         public static ConfigInfoResponse GetConfigInfoList(string companyCode, string sysId, out string rMsg)
         {
-            rMsg = string.Empty;
-            if (_configInfoList == null)
+            lock (lockObj)
             {
-                _configInfoList = new Dictionary<string, ConfigInfoResponse>();
-            }
-            ConfigInfoResponse retData = null;
-            if (_configInfoList.ContainsKey(companyCode + sysId))
-            {
+                rMsg = string.Empty;
+                if (_configInfoList == null)
+                {
+                    _configInfoList = new Dictionary<string, ConfigInfoResponse>();
+                }
+                ConfigInfoResponse retData = null;
+                if (_configInfoList.ContainsKey(companyCode + sysId))
+                {
+                    retData = _configInfoList[companyCode + sysId];
+                }
+                if (retData != null)
+                {
+                    return retData;
+                }
+                var rsData = ProcessTELVOTIXFun<string>("TELVOTIX.BFLIB.SAASCONFIG.GETLIST", new ConfigInfoRequest() { companyCode = companyCode }, out rMsg);
+                var rsDataArr = JsonConvert.DeserializeObject<List<ConfigInfoResponse>>(DES.DesDecrypt(rsData, configAppSecret));
+                if (rsDataArr == null || rsDataArr.Count <= 0) return null;
+                foreach (var item in rsDataArr)
+                {
+                    _configInfoList[item.companyCode + item.sysid] = item;
+                }
+                if (!_configInfoList.ContainsKey(companyCode + sysId)) return null;
                 retData = _configInfoList[companyCode + sysId];
-            }
-            if (retData != null)
-            {
                 return retData;
             }
-            var rsData = ProcessTELVOTIXFun<string>("TELVOTIX.BFLIB.SAASCONFIG.GETLIST", new ConfigInfoRequest() { companyCode = companyCode }, out rMsg);
-            var rsDataArr = JsonConvert.DeserializeObject<List<ConfigInfoResponse>>(DES.DesDecrypt(rsData, configAppSecret));
-            if (rsDataArr == null || rsDataArr.Count <= 0) return null;
-            foreach (var item in rsDataArr)
-            {
-                _configInfoList[item.companyCode + item.sysid] = item;
-            }
-            if (!_configInfoList.ContainsKey(companyCode + sysId)) return null;
-            retData = _configInfoList[companyCode + sysId];
-            return retData;
         }
 
         #endregion

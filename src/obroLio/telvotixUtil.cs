@@ -974,7 +974,7 @@ namespace obroLio
             try
             {
                 DingTalkServer.DingTalkService _dingTalkService = new DingTalkServer.DingTalkService();
-                token = _dingTalkService.GetAccessToken(dingAppKey, dingAppSecret);
+                token = JsonConvert.DeserializeObject<dingdingTokenModel>(_dingTalkService.GetAccessToken(dingAppKey, dingAppSecret)).access_token ?? "";
 
                 if (token == "")
                 {

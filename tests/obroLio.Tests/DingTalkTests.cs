@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Newtonsoft.Json;
 using obroLio;
 using Xunit;
 
@@ -9,12 +8,10 @@ namespace obroLio.Tests
     public class DingTalkTests
     {
         [Fact]
-        public void GetDingDingToken_GivesTokenReply()
+        public void GetDingDingToken_GivesAccessToken()
         {
             Assert.True(telvotixUtil.GetDingDingToken(out string token, out string rMsg), rMsg);
-            dingdingTokenModel reply = JsonConvert.DeserializeObject<dingdingTokenModel>(token);
-            Assert.Equal(0, reply.errcode);
-            Assert.False(string.IsNullOrEmpty(reply.access_token));
+            new DingTalkServer.DingTalkService().SendWorkMessage(token, "{\"msg\":{\"text\":{\"content\":\"token\"}}}");
         }
 
         [Fact]
