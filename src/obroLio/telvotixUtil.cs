@@ -13,7 +13,7 @@ namespace obroLio
 {
     public class telvotixUtil
     {
-        private static bool isSaasVersion = (ConfigurationManager.AppSettings["IsSaasVersion"] != null && ConfigurationManager.AppSettings["IsSaasVersion"].ToString().ToUpper().Equals("TRUE"));
+        private static bool isSaasVersion = (ConfigurationManager.AppSettings["IsSaasVersion"] != null && ConfigurationManager.AppSettings["IsSaasVersion"].ToUpper().Equals("TRUE"));
         //开启多租户模式：应用 系统平台分开设置配置文件
 
         //未开启多租户模式下，读取appset中的配置信息
@@ -113,11 +113,10 @@ namespace obroLio
 
         private static string SignMd5(Encoding encode, string str)
         {
-            var inputStr = str;
             string sSign = "";
 
             MD5 md5 = MD5.Create();
-            byte[] result = md5.ComputeHash(encode.GetBytes(inputStr));
+            byte[] result = md5.ComputeHash(encode.GetBytes(str));
             for (int i = 0; i < result.Length; i++)
             {
                 sSign = sSign + result[i].ToString("X2");
@@ -741,7 +740,7 @@ namespace obroLio
                 }
             }
 
-            string result = ProcessTELVOTIXFun<string>("TELVOTIX.POS.SAVE.ORDER", companyCode, posSaveOrderRequest, out rMsg);
+            ProcessTELVOTIXFun<string>("TELVOTIX.POS.SAVE.ORDER", companyCode, posSaveOrderRequest, out rMsg);
             if (string.IsNullOrEmpty(rMsg))
             {
                 bRes = true;
@@ -841,7 +840,7 @@ namespace obroLio
                     goodstype = item.bulkType,
                     giftFlag = "0",
                     Discount = item.discount,
-                    saleAmount = (item.amount).ToString("F2")
+                    saleAmount = item.amount.ToString("F2")
                 });
             }
 
@@ -863,7 +862,7 @@ namespace obroLio
                         {
                             coupon = "-1",
                             goodsId = int.Parse(item2.id),
-                            promotionfee = System.Convert.ToDouble(Convert.ToDecimal(item1.money) - payAmountSum),
+                            promotionfee = Convert.ToDouble(Convert.ToDecimal(item1.money) - payAmountSum),
                             promotionId = indexPromotion.ToString(),
                             payCode = int.Parse(item1.id),
                             inx = int.Parse(item2.inx),
