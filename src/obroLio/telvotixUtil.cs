@@ -253,12 +253,12 @@ namespace obroLio
         {
 
             rMsg = string.Empty;
-            JObject resJJonStr = ProcessTELVOTIXFun<JObject>("TELVOTIX.LOGISTICS.SFEXPRESSCITY.CREATEORDER", companyCode, candDaoOrderShippingCreateRequest, out rMsg);
+            JObject resJObject = ProcessTELVOTIXFun<JObject>("TELVOTIX.LOGISTICS.SFEXPRESSCITY.CREATEORDER", companyCode, candDaoOrderShippingCreateRequest, out rMsg);
             if (!string.IsNullOrEmpty(rMsg))
             {
-                resJJonStr = null;
+                resJObject = null;
             }
-            return resJJonStr;
+            return resJObject;
         }
 
         #region POS相关
@@ -810,17 +810,17 @@ namespace obroLio
                 promotionList = new List<B2COrderPromotionInfoRequest>()
             };
 
-            double totalCount1 = 0;
+            double totalCount = 0;
             double totalDiscount = 0;
             double totalAmount = 0;
             double saleAmount = 0;
             double amountSum = posOrderInfo.goodsList.Sum(o => o.amount);
             decimal payAmountSum = 0;
-            int indexPay1 = 0;
+            int indexGoods = 0;
             int indexPromotion = 0;
             foreach (GoodInfo item in posOrderInfo.goodsList)
             {
-                totalCount1 += item.count;
+                totalCount += item.count;
                 totalAmount += (item.amount + item.discount);
                 totalDiscount += item.discount;
                 saleAmount += item.amount;
@@ -844,28 +844,28 @@ namespace obroLio
                 });
             }
 
-            foreach (PosPayInfo item1 in posOrderInfo.payList)
+            foreach (PosPayInfo payItem in posOrderInfo.payList)
             {
                 b2cOrderRequest.payList.Add(new B2COrderPayInfoRequest
                 {
-                    payAmount = item1.money,
-                    payCode = int.Parse(item1.id)
+                    payAmount = payItem.money,
+                    payCode = int.Parse(payItem.id)
                 });
 
                 payAmountSum = 0;
-                indexPay1 = 0;
-                foreach (GoodInfo item2 in posOrderInfo.goodsList)
+                indexGoods = 0;
+                foreach (GoodInfo goodItem in posOrderInfo.goodsList)
                 {
-                    if (indexPay1 == posOrderInfo.goodsList.Count - 1)
+                    if (indexGoods == posOrderInfo.goodsList.Count - 1)
                     {
                         b2cOrderRequest.promotionList.Add(new B2COrderPromotionInfoRequest
                         {
                             coupon = "-1",
-                            goodsId = int.Parse(item2.id),
-                            promotionfee = Convert.ToDouble(Convert.ToDecimal(item1.money) - payAmountSum),
+                            goodsId = int.Parse(goodItem.id),
+                            promotionfee = Convert.ToDouble(Convert.ToDecimal(payItem.money) - payAmountSum),
                             promotionId = indexPromotion.ToString(),
-                            payCode = int.Parse(item1.id),
-                            inx = int.Parse(item2.inx),
+                            payCode = int.Parse(payItem.id),
+                            inx = int.Parse(goodItem.inx),
                             promotionname = "分摊支付方式"
                         });
                         indexPromotion++;
@@ -875,15 +875,15 @@ namespace obroLio
                         b2cOrderRequest.promotionList.Add(new B2COrderPromotionInfoRequest
                         {
                             coupon = "-1",
-                            goodsId = int.Parse(item2.id),
-                            promotionfee = Math.Round(item2.amount * item1.money / amountSum, 2),
+                            goodsId = int.Parse(goodItem.id),
+                            promotionfee = Math.Round(goodItem.amount * payItem.money / amountSum, 2),
                             promotionId = indexPromotion.ToString(),
-                            payCode = int.Parse(item1.id),
-                            inx = int.Parse(item2.inx),
+                            payCode = int.Parse(payItem.id),
+                            inx = int.Parse(goodItem.inx),
                             promotionname = "分摊支付方式"
                         });
-                        payAmountSum += Convert.ToDecimal(Math.Round(item2.amount * item1.money / amountSum, 2));
-                        indexPay1++;
+                        payAmountSum += Convert.ToDecimal(Math.Round(goodItem.amount * payItem.money / amountSum, 2));
+                        indexGoods++;
                         indexPromotion++;
                     }
                 }
@@ -899,7 +899,7 @@ namespace obroLio
 
             b2cOrderRequest.saleAmount = saleAmount.ToString("F2");
             b2cOrderRequest.totalAmount = b2cOrderRequest.saleAmount;
-            b2cOrderRequest.totalCount = totalCount1.ToString("F2");
+            b2cOrderRequest.totalCount = totalCount.ToString("F2");
             b2cOrderRequest.totalDiscount = totalDiscount.ToString("F2");
 
             B2COrderCreateResponse b2cOrderResponse = ProcessTELVOTIXFun<B2COrderCreateResponse>("TELVOTIX.B2CINT.ORDER.CREATE", companyCode, b2cOrderRequest, out rMsg);
@@ -1037,10 +1037,10 @@ namespace obroLio
             body = ProcessTELVOTIXFun<string>("TELVOTIX.LOGISTICS.DEPPONORDER.QUERY", companyCode, new { expressNo = ExpressNo }, out rMsg);
             if (string.IsNullOrEmpty(rMsg))
             {
-                depponQueryResponse result1 = JsonConvert.DeserializeObject<depponQueryResponse>(body);
-                if (result1.trace_list.Count > 0)
+                depponQueryResponse result = JsonConvert.DeserializeObject<depponQueryResponse>(body);
+                if (result.trace_list.Count > 0)
                 {
-                    trace_list = result1.trace_list;
+                    trace_list = result.trace_list;
                 }
 
                 bRes = true;
